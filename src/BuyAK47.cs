@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class BuyAK47 : MonoBehaviour {
+	void OnMouseUp() {
+	}
+}

@@ -1,0 +1,31 @@
+using UnityEngine;
+using System;
+
+public class GameOver : MonoBehaviour
+{
+
+	DateTime startTime = DateTime.Now;
+	void Update(){
+		TimeSpan ts = DateTime.Now - startTime;
+		if(ts.TotalSeconds < 2)
+			return;
+
+		if(Input.touchCount > 0){       
+	    //store the Touch struct in a variable called 'touch'
+	      foreach (Touch touch in Input.touches){
+	           if(touch.phase == TouchPhase.Began){         
+		              if(guiTexture.HitTest( touch.position )){
+		              Application.LoadLevel("MainMenu");
+		              } 
+	           }
+	      }
+	  }
+	}
+
+	void OnMouseDown ()
+	{
+        if ((DateTime.Now - startTime).TotalSeconds < 2)
+			return;
+		Application.LoadLevel ("MainMenu");
+	}
+}

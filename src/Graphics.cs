@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class Graphics : MonoBehaviour
+{
+void OnMouseDown ()
+	{
+		Application.LoadLevel ("Options");
+	}}

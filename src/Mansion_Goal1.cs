@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public class Mansion_Goal1 : MonoBehaviour {
+	
+	// Use this for initialization
+	void Start () {
+		// Goal2 starts hidden and is shown only when a player reaches this goal.
+		GameObject.Find("Goal2").GetComponent<MeshRenderer>().enabled = false;
+	}
+	
+	void OnTriggerEnter (Collider other) {
+		if (other.gameObject.tag == "Player") {
+			GameObject.Find("Goal2").GetComponent<MeshRenderer>().enabled = true;
+			// The hostage starts following only after this goal is reached.
+			GameObject.Find("Hostage").GetComponent<FollowPlayer>().enabled = true;
+
+			GameObject HUDMessage = (GameObject)Resources.Load("HUDMessage");
+			// This sets the text on the loaded prefab itself, before it is cloned.
+			HUDMessage.GetComponent<GUIText>().text = "Escort the hostage to the rear exit.";
+			Instantiate(HUDMessage);
+					
+			Destroy(gameObject);
+		}
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Sensititivy : MonoBehaviour
+{
+void OnMouseDown ()
+	{
+		Application.LoadLevel ("Sensitivity");
+	}
+}

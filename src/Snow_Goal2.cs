@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class Snow_Goal2 : MonoBehaviour {
+	void OnTriggerEnter (Collider other) {
+		// Ignored while this renderer is hidden, so it only counts once it has been revealed.
+		if (!GetComponent<MeshRenderer>().enabled) return;
+		
+		if (other.gameObject.tag == "Player") {
+			PlayerPrefs.SetString("CurrentLevel", "Facility");
+			Application.LoadLevel("TBC");
+		}
+	}
+}
