@@ -1,0 +1,5 @@
+public enum Store
+{
+	Google,
+	Amazon
+}

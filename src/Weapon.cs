@@ -1,0 +1,6 @@
+public enum Weapon
+{
+	MP5,
+	AK47,
+	Sniper
+}
