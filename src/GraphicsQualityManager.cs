@@ -55,6 +55,7 @@ public class GraphicsQualityManager : MonoBehaviour {
 			}
 			
 			mainCam.farClipPlane = renderDistance;
+			RenderSettings.fogEndDistance = fogDistance;
 			
 			setQuality = true;
 		}
