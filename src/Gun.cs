@@ -4,6 +4,7 @@ public class Gun : MonoBehaviour
 {
 	public Weapon type;
 	public int Ammo;
+	private float recoil = 0f;
 	
 	public Gun()
 	{
@@ -12,6 +13,24 @@ public class Gun : MonoBehaviour
 	// Use this for initialization
 	void Start () {
 		Ammo = WeaponManager.GetWeaponClipSize(type);
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		// Settles back from the recoil over the next frames.
+		if(recoil > 0f)
+		{
+			float settle = Mathf.Clamp(recoil, 0f, 20f * Time.deltaTime);
+			recoil -= settle;
+			transform.Rotate(settle, 0f, 0f);
+		}
+	}
+	
+	void Recoil()
+	{
+		// Kicks the weapon up a little.
+		recoil += 2f;
+		transform.Rotate(-2f, 0f, 0f);
 	}
 	
 	public void Shoot()

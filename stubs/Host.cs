@@ -22,15 +22,16 @@ namespace UnityEngine
 			Time.time += Time.deltaTime;
 			Labels.Clear();
 			foreach (MonoBehaviour mb in Running())
-				if (!mb.started) { mb.started = true; mb.Call("Start", null); }
+				if (!mb.started && Runs(mb)) { mb.started = true; mb.Call("Start", null); }
 			foreach (MonoBehaviour mb in Running())
-				if (mb.started) mb.Call("Update", null);
+				if (mb.started && Runs(mb)) mb.Call("Update", null);
 			foreach (var invoke in invokes.Where(i => i.due <= Time.time).ToList())
 			{
 				invokes.Remove(invoke);
 				if (invoke.behaviour != null) invoke.behaviour.Call(invoke.method, null);
 			}
-			foreach (MonoBehaviour mb in Running()) mb.Call("OnGUI", null);
+			foreach (MonoBehaviour mb in Running())
+				if (Runs(mb)) mb.Call("OnGUI", null);
 			EndOfFrame();
 			Input.touchList.Clear();
 			Input.keysDown.Clear();
@@ -39,11 +40,9 @@ namespace UnityEngine
 			Input.axes.Clear();
 		}
 
-		static IEnumerable<MonoBehaviour> Running()
-		{
-			foreach (MonoBehaviour mb in GameObject.Active().SelectMany(g => g.components).OfType<MonoBehaviour>().ToList())
-				if (mb.enabled && mb.gameObject.activeInHierarchy && mb != null) yield return mb;
-		}
+		static List<MonoBehaviour> Running() { return GameObject.Active().SelectMany(g => g.components).OfType<MonoBehaviour>().ToList(); }
+
+		static bool Runs(MonoBehaviour mb) { return mb.enabled && mb.gameObject.activeInHierarchy && mb != null; }
 
 		static void EndOfFrame()
 		{

@@ -104,8 +104,8 @@ namespace UnityEngine
 
 		static float Degrees(double radians)
 		{
-			double d = radians * 180.0 / Math.PI % 360.0;
-			return (float)(d < 0 ? d + 360.0 : d);
+			float d = (float)(radians * 180.0 / Math.PI % 360.0 + 360.0);
+			return d >= 360f ? d - 360f : d;
 		}
 
 		public static float Angle(Quaternion a, Quaternion b)

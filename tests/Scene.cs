@@ -18,7 +18,61 @@ public abstract class Scene
 	{
 		var go = new GameObject(name) { tag = tag };
 		go.transform.parent = parent;
+		go.transform.localPosition = Vector3.zero;
 		return go;
+	}
+
+	// A player named Player with its camera, weapons and the HUD objects the scripts find by name.
+	protected static WeaponManager Player()
+	{
+		GameObject player = Obj("Player", "Player");
+		player.AddComponent<CharacterController>();
+		player.AddComponent<TouchLook>().axes = TouchLook.RotationAxes.MouseX;
+		player.AddComponent<HealthController>();
+		GameObject camera = Obj("Camera", "MainCamera", player.transform);
+		camera.transform.localPosition = new Vector3(0f, 0.5f, 0f);
+		camera.AddComponent<Camera>();
+		camera.AddComponent<TouchLook>();
+		camera.AddComponent<IphoneMouseLook>();
+		Obj("Gun Camera").AddComponent<Camera>().enabled = false;
+		GameObject weapons = Obj("Weapons", "Untagged", camera.transform);
+		foreach (var (name, type) in new[] { ("MP5", Weapon.MP5), ("AK47", Weapon.AK47), ("SniperRifle", Weapon.Sniper) })
+		{
+			GameObject gun = Obj(name, "Untagged", weapons.transform);
+			gun.AddComponent<AudioSource>();
+			gun.AddComponent<MeshRenderer>();
+			gun.AddComponent<Gun>().type = type;
+			if (type == Weapon.Sniper) gun.AddComponent<SniperSights>();
+			else gun.AddComponent<IronSights>();
+		}
+		foreach (string name in new[] { "Crosshair", "SniperScope", "Blood", "DamageIndicator" })
+			Gui<GUITexture>(name, 0.9f, 0.9f);
+		GameObject.Find("DamageIndicator").AddComponent<DamageIndicator>();
+		Gui<GUIText>("YouAreHurt", 0.9f, 0.9f);
+		Gui<GUIText>("Reload", 0.1f, 0.9f).AddComponent<Reload>();
+		Obj("Audio_DryFire").AddComponent<AudioSource>();
+		Obj("Audio_Reload").AddComponent<AudioSource>();
+		GameObject hit = Obj("BulletHitEffect");
+		Host.Register("BulletHitEffect", hit);
+		WeaponManager manager = weapons.AddComponent<WeaponManager>();
+		manager.MyPlayer = player;
+		manager.BulletHitEffect = hit.transform;
+		return manager;
+	}
+
+	// A box the ray can hit, ahead of the player at the origin.
+	protected static GameObject Box(string name, string tag, float z)
+	{
+		GameObject box = Obj(name, tag);
+		box.transform.position = new Vector3(0f, 0.5f, z);
+		box.AddComponent<BoxCollider>();
+		box.AddComponent<MeshRenderer>();
+		return box;
+	}
+
+	protected static Gun CurrentGun(WeaponManager manager)
+	{
+		return manager.transform.FindChild(manager.SelectedWeapon == Weapon.Sniper ? "SniperRifle" : manager.SelectedWeapon.ToString()).GetComponent<Gun>();
 	}
 
 	// A GUI element centred on the screen point (x, y) in viewport units.
