@@ -58,10 +58,6 @@ public class BlockPlacer : MonoBehaviour {
 	}
 
 	void Build() {
-		// The counter drops on every call, before the cooldown and the raycast. Starting at 64
-		// allows at most 63 calls past this line.
-		if(--blocksLeft <= 0) { return; }
-	
 		// Two per second
 		TimeSpan timeUntil = DateTime.Now - lastBlock;
 		// At most one build per 500 ms. A rejected call does not reset the timer.
@@ -70,6 +66,11 @@ public class BlockPlacer : MonoBehaviour {
 		if(blocksLeft == 0 && timeUntil.TotalSeconds > 60) {
 			blocksLeft = 16;
 		}
+
+		// Each build past the cooldown takes a block, 64 at the start. When they are gone, 16 more
+		// come 60 s after the last build.
+		if(blocksLeft <= 0) { return; }
+		blocksLeft--;
 
 		// Cooldown is up, continue.
 		lastBlock = DateTime.Now;

@@ -122,6 +122,21 @@ public class ClassManager : MonoBehaviour {
 	}
 	
 	[RPC]
+	void SetName(NetworkViewID viewId, string name) {
+		if (viewId == networkView.viewID) {
+			PlayerName = name;
+			transform.FindChild("NameTag").gameObject.GetComponent<TextMesh>().text = name;
+		}
+	}
+	
+	[RPC]
+	void SetRank(NetworkViewID viewId, string rank) {
+		if (viewId == networkView.viewID) {
+			PlayerRank = rank;
+		}
+	}
+	
+	[RPC]
 	void SetGameType(GameType gameType) {
         // Stored locally, and read back every frame by the team logic.
         PlayerPrefs.SetInt ("GameType", (int)gameType);
@@ -132,8 +147,8 @@ public class ClassManager : MonoBehaviour {
 	}
 	
 	public void EquipWeapon(string weapon) {
-		// "MP50" or an empty name selects MP5. Unknown names change nothing.
-		if (weapon.Equals("MP50") || weapon.Equals(string.Empty)) {
+		// "MP5" or an empty name selects MP5. Unknown names change nothing.
+		if (weapon.Equals("MP5") || weapon.Equals(string.Empty)) {
 			WeaponsObject.GetComponent<WeaponManager>().SelectWeapon(Weapon.MP5);
 		} else if (weapon.Equals("AK47")) {
 			WeaponsObject.GetComponent<WeaponManager>().SelectWeapon(Weapon.AK47);

@@ -52,6 +52,7 @@ public class ConnectionGUI : MonoBehaviour {
 		if (Network.peerType == NetworkPeerType.Server) {
 			string hostip = Network.player.externalIP;
 			string port = Network.player.port.ToString();
+			GUI.Label(new Rect(10, 10, 400, 30), "Hosting on " + hostip + ":" + port);
 		}
 	}
 	

@@ -230,6 +230,7 @@ namespace UnityEngine
 		{
 			destroyed = true;
 			scene.Remove(this);
+			if (transform.parent != null) transform.parent.children.Remove(transform);
 			foreach (Component c in components) c.destroyed = true;
 			foreach (Transform child in transform.children.ToList()) child.gameObject.Kill();
 		}

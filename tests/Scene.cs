@@ -22,49 +22,76 @@ public abstract class Scene
 		return go;
 	}
 
-	// A player named Player with its camera, weapons and the HUD objects the scripts find by name.
-	protected static WeaponManager Player()
+	// A player with its camera, weapons and the HUD objects the scripts find by name.
+	protected static WeaponManager Player(string name = "Player")
 	{
-		GameObject player = Obj("Player", "Player");
+		GameObject player = Obj(name, "Player");
 		player.AddComponent<CharacterController>();
-		player.AddComponent<TouchLook>().axes = TouchLook.RotationAxes.MouseX;
+		player.AddComponent<TouchLook>();
 		player.AddComponent<HealthController>();
 		GameObject camera = Obj("Camera", "MainCamera", player.transform);
 		camera.transform.localPosition = new Vector3(0f, 0.5f, 0f);
 		camera.AddComponent<Camera>();
 		camera.AddComponent<TouchLook>();
 		camera.AddComponent<IphoneMouseLook>();
-		Obj("Gun Camera").AddComponent<Camera>().enabled = false;
 		GameObject weapons = Obj("Weapons", "Untagged", camera.transform);
-		foreach (var (name, type) in new[] { ("MP5", Weapon.MP5), ("AK47", Weapon.AK47), ("SniperRifle", Weapon.Sniper) })
+		foreach (string gunName in new[] { "MP5", "AK47", "SniperRifle" })
 		{
-			GameObject gun = Obj(name, "Untagged", weapons.transform);
+			GameObject gun = Obj(gunName, "Untagged", weapons.transform);
 			gun.AddComponent<AudioSource>();
 			gun.AddComponent<MeshRenderer>();
-			gun.AddComponent<Gun>().type = type;
-			if (type == Weapon.Sniper) gun.AddComponent<SniperSights>();
+			gun.AddComponent<Gun>().type = (Weapon)weapons.transform.childCount - 1;
+			if (gunName == "SniperRifle") gun.AddComponent<SniperSights>();
 			else gun.AddComponent<IronSights>();
 		}
-		foreach (string name in new[] { "Crosshair", "SniperScope", "Blood", "DamageIndicator" })
-			Gui<GUITexture>(name, 0.9f, 0.9f);
-		GameObject.Find("DamageIndicator").AddComponent<DamageIndicator>();
-		Gui<GUIText>("YouAreHurt", 0.9f, 0.9f);
-		Gui<GUIText>("Reload", 0.1f, 0.9f).AddComponent<Reload>();
-		Obj("Audio_DryFire").AddComponent<AudioSource>();
-		Obj("Audio_Reload").AddComponent<AudioSource>();
-		GameObject hit = Obj("BulletHitEffect");
-		Host.Register("BulletHitEffect", hit);
+		if (GameObject.Find("Blood") == null)
+		{
+			foreach (string hud in new[] { "Crosshair", "SniperScope", "Blood", "DamageIndicator" })
+				Gui<GUITexture>(hud, 0.9f, 0.9f);
+			GameObject.Find("DamageIndicator").AddComponent<DamageIndicator>();
+			Gui<GUIText>("YouAreHurt", 0.9f, 0.9f);
+			Gui<GUIText>("Reload", 0.1f, 0.9f).AddComponent<Reload>();
+			Obj("Gun Camera").AddComponent<Camera>().enabled = false;
+			Obj("Audio_DryFire").AddComponent<AudioSource>();
+			Obj("Audio_Reload").AddComponent<AudioSource>();
+			Host.Register("BulletHitEffect", Obj("BulletHitEffect"));
+			Host.Register("HUDMessage", Obj("HUDMessage").AddComponent<GUIText>().gameObject);
+		}
 		WeaponManager manager = weapons.AddComponent<WeaponManager>();
 		manager.MyPlayer = player;
-		manager.BulletHitEffect = hit.transform;
+		manager.BulletHitEffect = ((GameObject)Resources.Load("BulletHitEffect")).transform;
 		return manager;
 	}
 
-	// A box the ray can hit, ahead of the player at the origin.
-	protected static GameObject Box(string name, string tag, float z)
+	// A network player with a name tag, and the spawns of both teams.
+	protected static ClassManager NetPlayer(string name, float z, Team team, bool mine = false)
+	{
+		if (GameObject.Find("Spawn") == null)
+			foreach (var (spawnTeam, at) in new[] { (Team.Red, 40f), (Team.Blue, -40f) })
+			{
+				GameObject spawn = Obj("Spawn", "SpawnPoint");
+				spawn.transform.position = new Vector3(0f, 0f, at);
+				spawn.AddComponent<TeamSpawn>().Team = spawnTeam;
+			}
+		WeaponManager manager = Player(name);
+		GameObject player = manager.MyPlayer;
+		player.transform.position = new Vector3(0f, 0f, z);
+		player.AddComponent<NetworkView>();
+		if (!mine) Host.OwnedElsewhere(player);
+		player.AddComponent<Animation>();
+		player.AddComponent<PlayerAnimation>();
+		player.AddComponent<Score>();
+		Obj("NameTag", "Untagged", player.transform).AddComponent<MeshRenderer>().gameObject.AddComponent<TextMesh>();
+		ClassManager classManager = player.AddComponent<ClassManager>();
+		classManager.WeaponsObject = manager.gameObject;
+		classManager.Team = team;
+		return classManager;
+	}
+
+	protected static GameObject Box(string name, string tag, float z, float x = 0f)
 	{
 		GameObject box = Obj(name, tag);
-		box.transform.position = new Vector3(0f, 0.5f, z);
+		box.transform.position = new Vector3(x, 0.5f, z);
 		box.AddComponent<BoxCollider>();
 		box.AddComponent<MeshRenderer>();
 		return box;
@@ -72,10 +99,10 @@ public abstract class Scene
 
 	protected static Gun CurrentGun(WeaponManager manager)
 	{
-		return manager.transform.FindChild(manager.SelectedWeapon == Weapon.Sniper ? "SniperRifle" : manager.SelectedWeapon.ToString()).GetComponent<Gun>();
+		return manager.transform.GetChild((int)manager.SelectedWeapon).GetComponent<Gun>();
 	}
 
-	// A GUI element centred on the screen point (x, y) in viewport units.
+	// A GUI element centred at (x, y) in viewport units.
 	protected static GameObject Gui<T>(string name, float x = 0.5f, float y = 0.5f) where T : GUIElement, new()
 	{
 		GameObject go = Obj(name);
@@ -86,10 +113,20 @@ public abstract class Scene
 		return go;
 	}
 
-	// A touch that begins on the element's position, for the next frame.
-	protected static void Tap(GameObject go, TouchPhase phase = TouchPhase.Began)
+	protected static GUIText HiddenText(string name)
 	{
-		Host.Touch(new Vector2(go.transform.position.x * Screen.width + 1f, go.transform.position.y * Screen.height - 1f), phase);
+		GUIText text = Gui<GUIText>(name).guiText;
+		text.enabled = false;
+		return text;
+	}
+
+	// A tap or a click, then a frame; gives the level loaded.
+	protected static string Press(GameObject go, bool tap)
+	{
+		if (tap) Host.Touch(new Vector2(go.transform.position.x * Screen.width + 1f, go.transform.position.y * Screen.height - 1f));
+		else Host.Click(go);
+		Host.Frame();
+		return Application.loadedLevelName;
 	}
 
 	protected static void Frames(int count, float seconds = 0.02f)
@@ -97,10 +134,14 @@ public abstract class Scene
 		for (int i = 0; i < count; i++) Host.Frame(seconds);
 	}
 
-	// Moves a script's DateTime timer back, as if that time had passed.
+	protected static FieldInfo Field(object script, string field)
+	{
+		return script.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+	}
+
+	// Moves a timer back, as if that time had passed.
 	protected static void Ago(object script, string field, double seconds)
 	{
-		FieldInfo f = script.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-		f.SetValue(script, ((DateTime)f.GetValue(script)).AddSeconds(-seconds));
+		Field(script, field).SetValue(script, ((DateTime)Field(script, field).GetValue(script)).AddSeconds(-seconds));
 	}
 }

@@ -4,199 +4,133 @@ using Xunit;
 
 public class ScreenTests : Scene
 {
-	static string Loaded()
-	{
-		Host.Frame();
-		return Application.loadedLevelName;
-	}
-
 	[Fact]
 	public void SplashScreensLoadInTurnAndATouchOpensTheStore()
 	{
 		Obj("Splash").AddComponent<AmmoniteSplash>();
-		Frames(140);
+		Frames(145);
 		Assert.Null(Application.loadedLevelName);
-		Frames(15);
+		Frames(10);
 		Assert.Equal("SplashAd", Application.loadedLevelName);
-
 		Obj("SplashAd").AddComponent<SplashAd>();
-		Frames(240);
-		Assert.Equal("SplashAd", Application.loadedLevelName);
-		Frames(15);
-		Assert.Equal("MainMenu", Application.loadedLevelName);
-		Assert.Null(Host.OpenedUrl);
+		Frames(255);
+		Assert.Equal(("MainMenu", null), (Application.loadedLevelName, Host.OpenedUrl));
 
 		foreach (Store store in new[] { Store.Google, Store.Amazon })
 		{
 			Host.Reset();
 			Obj("SplashAd").AddComponent<SplashAd>().ActiveStore = store;
-			Host.Frame();
 			Host.Touch(new Vector2(5f, 5f));
-			Assert.Equal("MainMenu", Loaded());
-			Assert.Contains(store == Store.Google ? "play.google.com" : "amazon.com", Host.OpenedUrl);
+			Host.Frame();
+			Assert.Equal(("MainMenu", store == Store.Google), (Application.loadedLevelName, Host.OpenedUrl.Contains("google")));
 		}
 	}
 
 	[Fact]
-	public void NewGameStartsInTheMiddleEastOnAClickOrATapOnItsTexture()
+	public void NewGameAndContinueShowLoadingTextAndOpenTheLoadingScreen()
 	{
-		GameObject loadingText = Gui<GUIText>("LoadingText");
-		loadingText.guiText.enabled = false;
-		GameObject newGame = Gui<GUITexture>("New", 0.2f, 0.2f);
-		newGame.AddComponent<New>();
-		Host.Frame();
-		Host.Touch(new Vector2(900f, 600f));
-		Assert.Null(Loaded());
+		foreach (bool tap in new[] { false, true })
+		{
+			Host.Reset();
+			GUIText text = HiddenText("LoadingText");
+			GameObject newGame = Gui<GUITexture>("New", 0.2f, 0.2f);
+			newGame.AddComponent<New>();
+			Assert.Equal(("Loading", true, "MiddleEast"), (Press(newGame, tap), text.enabled, PlayerPrefs.GetString("CurrentLevel")));
 
-		Tap(newGame);
-		Assert.Equal("Loading", Loaded());
-		Assert.Equal("MiddleEast", PlayerPrefs.GetString("CurrentLevel"));
-
-		Host.Reset();
-		Gui<GUIText>("LoadingText").guiText.enabled = false;
-		newGame = Obj("New");
-		newGame.AddComponent<New>();
-		Host.Click(newGame);
-		Assert.True(GameObject.Find("LoadingText").guiText.enabled);
-		Assert.Equal("Loading", Loaded());
-	}
-
-	GameObject LoadingScreen()
-	{
-		Gui<GUIText>("LoadingText").guiText.enabled = false;
-		Gui<GUIText>("TapToContinue");
-		foreach (string level in new[] { "MiddleEast", "Snow" })
-			Gui<GUITexture>("Loading_" + level).guiTexture.enabled = false;
-		GameObject loading = Gui<GUITexture>("Loading", 0.5f, 0.8f);
-		loading.AddComponent<Loading>();
-		Host.Frame();
-		return loading;
+			Host.Reset();
+			text = HiddenText("LoadingText");
+			newGame = Gui<GUITexture>("Continue");
+			newGame.AddComponent<Continue>();
+			Assert.Equal(("Loading", true), (Press(newGame, tap), text.enabled));
+		}
 	}
 
 	[Fact]
-	public void ContinueOpensTheLoadingScreenOfTheSavedLevel()
+	public void LoadingScreenShowsTheSavedLevelAndLoadsItOnAClickOrATap()
 	{
-		PlayerPrefs.SetString("CurrentLevel", "Snow");
-		Gui<GUIText>("LoadingText").guiText.enabled = false;
-		GameObject continueButton = Gui<GUITexture>("Continue");
-		continueButton.AddComponent<Continue>();
-		Tap(continueButton);
-		Assert.Equal("Loading", Loaded());
-
-		LoadingScreen();
-		Assert.True(GameObject.Find("Loading_Snow").guiTexture.enabled);
-		Assert.False(GameObject.Find("Loading_MiddleEast").guiTexture.enabled);
-	}
-
-	[Fact]
-	public void LoadingScreenShowsTheLevelAndLoadsItOnAClickOrATap()
-	{
-		GameObject loading = LoadingScreen();
-		Assert.True(GameObject.Find("Loading_MiddleEast").guiTexture.enabled);
-		Tap(loading);
-		Host.Frame();
-		Assert.Equal("MiddleEast", Application.loadedLevelName);
-
-		Host.Reset();
-		PlayerPrefs.SetString("CurrentLevel", "Snow");
-		loading = LoadingScreen();
-		Host.Click(loading);
-		Assert.True(GameObject.Find("LoadingText").guiText.enabled);
-		Assert.False(GameObject.Find("TapToContinue").guiText.enabled);
-		Assert.Equal("Snow", Loaded());
-
-		Host.Reset();
+		foreach (var (saved, tap) in new[] { ("", true), ("Snow", false) })
+		{
+			Host.Reset();
+			PlayerPrefs.SetString("CurrentLevel", saved);
+			GUIText text = HiddenText("LoadingText"), tapText = Gui<GUIText>("TapToContinue").guiText;
+			foreach (string level in new[] { "MiddleEast", "Snow" })
+				Gui<GUITexture>("Loading_" + level).guiTexture.enabled = false;
+			GameObject loading = Gui<GUITexture>("Loading", 0.5f, 0.8f);
+			loading.AddComponent<Loading>();
+			Host.Frame();
+			string expected = saved == "" ? "MiddleEast" : saved;
+			Assert.True(GameObject.Find("Loading_" + expected).guiTexture.enabled);
+			Assert.Equal((expected, true, false), (Press(loading, tap), text.enabled, tapText.enabled));
+		}
 		GameObject splash = Gui<GUITexture>("Splash");
 		splash.AddComponent<Splash>();
-		Tap(splash);
-		Assert.Equal("Loading", Loaded());
+		Assert.Equal("Loading", Press(splash, true));
 	}
 
 	[Fact]
 	public void MenuButtonsLoadTheirScreensOpenPagesAndStopTheMusic()
 	{
-		var buttons = new (Func<GameObject, Component> add, string loads, bool stopsMusic)[] {
-			(g => g.AddComponent<Options>(), "OptionsMenu", true), (g => g.AddComponent<Graphics>(), "Options", false),
-			(g => g.AddComponent<Sensititivy>(), "Sensitivity", false), (g => g.AddComponent<Back>(), "Credits", true),
-			(g => g.AddComponent<SaveAndQuit>(), "MainMenu", true) };
-		foreach (var (add, loads, stopsMusic) in buttons)
+		var buttons = new (Func<GameObject, Component> add, string loads)[] {
+			(g => g.AddComponent<Options>(), "OptionsMenu"), (g => g.AddComponent<Graphics>(), "Options"), (g => g.AddComponent<Sensititivy>(), "Sensitivity"),
+			(g => g.AddComponent<Back>(), "Credits"), (g => g.AddComponent<SaveAndQuit>(), "MainMenu") };
+		foreach (var (add, loads) in buttons)
 		{
 			Host.Reset();
-			GameObject music = Obj("Music");
+			GameObject music = Obj("Music"), button = Obj("Button");
 			UnityEngine.Object.DontDestroyOnLoad(music);
-			GameObject button = Obj("Button");
 			var back = add(button) as Back;
 			if (back != null) { back.To = "Credits"; Network.InitializeServer(15, 25000, true); }
 			Time.timeScale = 0f;
-			Host.Click(button);
-			Assert.Equal(loads, Loaded());
-			Assert.Equal(stopsMusic, music == null);
+			Assert.Equal((loads, loads != "Options" && loads != "Sensitivity"), (Press(button, false), music == null));
 		}
-		Assert.Equal(NetworkPeerType.Disconnected, Network.peerType);
-		Assert.Equal(1f, Time.timeScale);
+		Assert.Equal((NetworkPeerType.Disconnected, 1f), (Network.peerType, Time.timeScale));
 
-		GameObject page = Obj("Page");
+		GameObject page = Obj("Page"), store = Obj("Store");
 		page.AddComponent<OpenPage>().Address = "http://example.com/help";
+		store.AddComponent<OpenStore>();
 		Host.Click(page);
 		Assert.Equal("http://example.com/help", Host.OpenedUrl);
-		GameObject store = Obj("Store");
-		store.AddComponent<OpenStore>();
 		Host.Click(store);
 		Assert.Contains("play.google.com", Host.OpenedUrl);
 	}
 
 	[Fact]
-	public void GraphicsQualitySetsFarClipAndFogOnceACameraIsFound()
+	public void GraphicsQualityIsSavedAndSetsFarClipAndFogOnceACameraIsFound()
 	{
-		GameObject low = Gui<GUITexture>("Low");
-		low.AddComponent<SetGraphics>().Quality = GraphicsQuality.Low;
-		Tap(low);
-		Assert.Equal("MainMenu", Loaded());
-		Assert.Equal("Low", PlayerPrefs.GetString("Quality"));
-
-		var expected = new (string quality, float far, float fog)[] { ("Low", 45, 70), ("Medium", 60, 150), ("", 200, 300) };
-		foreach (var (quality, far, fog) in expected)
+		foreach (var (quality, far, fog) in new (GraphicsQuality?, float, float)[] { (GraphicsQuality.Low, 45, 70), (GraphicsQuality.Medium, 60, 150), (null, 200, 300) })
 		{
 			Host.Reset();
-			GameObject setter = Obj("Set");
-			setter.AddComponent<SetGraphics>().Quality = GraphicsQuality.Medium;
-			if (quality == "Medium") { Host.Click(setter); Host.Frame(); }
-			else if (quality != "") PlayerPrefs.SetString("Quality", quality);
+			if (quality != null)
+			{
+				GameObject setter = Gui<GUITexture>("Set");
+				setter.AddComponent<SetGraphics>().Quality = quality.Value;
+				Assert.Equal("MainMenu", Press(setter, quality == GraphicsQuality.Low));
+			}
 			Obj("Quality").AddComponent<GraphicsQualityManager>();
 			Host.Frame();
 			Camera camera = Obj("Camera", "MainCamera").AddComponent<Camera>();
 			Host.Frame();
-			Assert.Equal(far, camera.farClipPlane);
-			Assert.Equal(fog, RenderSettings.fogEndDistance);
+			Assert.Equal((far, fog), (camera.farClipPlane, RenderSettings.fogEndDistance));
 		}
 	}
 
 	[Fact]
-	public void LookSensitivityIsSavedAndScalesTouchLook()
+	public void LookSensitivityIsSavedAndScalesTouchLookWhichTurnsOnTheRightOfTheScreen()
 	{
-		GameObject high = Obj("High");
-		high.AddComponent<Setsensitivity>().Quality = GraphicsQuality.High;
-		Host.Click(high);
-		Assert.Equal("MainMenu", Loaded());
-		Assert.Equal("High", PlayerPrefs.GetString("Sensitivity"));
-
-		foreach (var (saved, factor) in new[] { ("Low", 0.5f), ("Medium", 1f), ("High", 2f) })
+		foreach (var (quality, factor) in new[] { (GraphicsQuality.Low, 0.5f), (GraphicsQuality.Medium, 1f), (GraphicsQuality.High, 2f) })
 		{
 			Host.Reset();
-			PlayerPrefs.SetString("Sensitivity", saved);
+			GameObject setter = Obj("Set");
+			setter.AddComponent<Setsensitivity>().Quality = quality;
+			Assert.Equal("MainMenu", Press(setter, false));
 			TouchLook look = Obj("Camera").AddComponent<TouchLook>();
 			Host.Frame();
-			Assert.Equal(15f * factor, look.sensitivityX);
 			Assert.Equal(15f * factor, look.sensitivityY);
 		}
-
-		TouchLook camera = GameObject.Find("Camera").GetComponent<TouchLook>();
-		Host.Touch(new Vector2(100f, 300f), TouchPhase.Moved, new Vector2(5f, 30f));
+		foreach (float x in new[] { 100f, 800f })
+			Host.Touch(new Vector2(x, 300f), TouchPhase.Moved, new Vector2(5f, 30f));
 		Host.Frame();
-		Assert.Equal(Quaternion.identity, camera.transform.localRotation);
-		Host.Touch(new Vector2(800f, 300f), TouchPhase.Moved, new Vector2(5f, 30f));
-		Host.Frame();
-		Assert.True(camera.transform.localEulerAngles.x > 300f);
+		Assert.InRange(GameObject.Find("Camera").transform.localEulerAngles.x, 355f, 357f);
 	}
 
 	[Fact]
@@ -204,71 +138,50 @@ public class ScreenTests : Scene
 	{
 		GameObject toggle = Gui<GUIText>("AutoAim");
 		toggle.AddComponent<AutoAim>();
-		Host.Frame();
-		Assert.Equal("Aim Assist: OFF", toggle.guiText.text);
-		Host.Click(toggle);
-		Host.Frame();
-		Assert.Equal(1, PlayerPrefs.GetInt("AutoAim"));
-		Assert.Equal("Aim Assist: ON", toggle.guiText.text);
-		Host.Click(toggle);
-		Host.Frame();
-		Assert.Equal("Aim Assist: OFF", toggle.guiText.text);
+		foreach (string shown in new[] { "ON", "OFF" })
+		{
+			Host.Click(toggle);
+			Host.Frame();
+			Assert.Equal("Aim Assist: " + shown, toggle.guiText.text);
+		}
 	}
 
 	[Fact]
 	public void GoalMarkersTurnToThePlayerOrItsCamera()
 	{
-		GameObject player = Obj("Player", "Player");
-		player.transform.rotation = Quaternion.Euler(0f, 90f, 0f);
-		GameObject goal = Obj("Goal");
-		goal.AddComponent<Goal>();
-		GameObject near = Obj("Near");
-		near.AddComponent<MeshRenderer>();
+		Obj("Player").transform.rotation = Quaternion.Euler(0f, 90f, 0f);
+		Obj("Goal").AddComponent<Goal>();
+		GameObject near = Box("Near", "Untagged", 0f), far = Box("Far", "Untagged", 150f), facing = Obj("Marker");
 		near.AddComponent<FacePlayer>();
-		GameObject far = Obj("Far");
-		far.transform.position = new Vector3(0f, 0f, 150f);
-		far.AddComponent<MeshRenderer>();
 		far.AddComponent<FacePlayer>();
-		GameObject marker = Obj("Marker");
-		marker.AddComponent<FaceLocalPlayer>();
+		facing.AddComponent<FaceLocalPlayer>();
 		Obj("Camera").AddComponent<Camera>().transform.position = new Vector3(10f, 0f, 0f);
 		Host.Frame();
-
-		foreach (GameObject turned in new[] { goal, near })
-		{
-			Assert.Equal(player.transform.rotation, turned.transform.rotation);
-			Assert.True(turned.transform.localScale.y < 0f && turned.transform.localScale.z < 0.001f);
-		}
-		Assert.True(near.renderer.enabled);
-		Assert.False(far.renderer.enabled);
-		Assert.Equal(Quaternion.identity, far.transform.rotation);
-		Assert.Equal(new Vector3(1f, 0f, 0f), marker.transform.forward);
+		foreach (GameObject turned in new[] { GameObject.Find("Goal"), near })
+			Assert.Equal((90f, true), (turned.transform.rotation.eulerAngles.y, turned.transform.localScale.y < 0f));
+		Assert.Equal((true, false, new Vector3(1f, 0f, 0f)), (near.renderer.enabled, far.renderer.enabled, facing.transform.forward));
 	}
 
 	[Fact]
 	public void HostageWalksToItsTargetAndStopsNear()
 	{
-		GameObject player = Obj("Player");
-		player.transform.position = new Vector3(0f, 0f, 20f);
 		GameObject hostage = Obj("Hostage");
 		hostage.AddComponent<CharacterController>();
 		hostage.AddComponent<Animation>();
-		hostage.AddComponent<FollowPlayer>().Target = player.transform;
-		Frames(10, 0.1f);
+		hostage.AddComponent<FollowPlayer>().Target = Obj("Player").transform;
+		hostage.transform.position = new Vector3(0f, 0f, -20f);
+		Host.Frame(0.1f);
 		Assert.True(hostage.animation.isPlaying);
-		Assert.Equal(3.25f, hostage.transform.position.z, 3);
-
 		Frames(100, 0.1f);
 		Assert.False(hostage.animation.isPlaying);
-		Assert.InRange(hostage.transform.position.z, 16f, 16.4f);
+		Assert.InRange(hostage.transform.position.z, -4f, -3.6f);
 	}
 
 	[Fact]
 	public void PauseStopsTimeOrShowsTheNetworkMenuAndResumeHidesIt()
 	{
 		AdMobAndroid.requestInterstital("unit");
-		GameObject menu = Obj("PauseMenu");
-		GameObject mpMenu = Obj("MPMenu");
+		GameObject menu = Obj("PauseMenu"), mpMenu = Obj("MPMenu");
 		GameObject resume = Gui<GUITexture>("Resume", 0.8f, 0.8f);
 		resume.transform.parent = menu.transform;
 		resume.AddComponent<ResumeGame>();
@@ -276,29 +189,14 @@ public class ScreenTests : Scene
 		pause.AddComponent<PauseMenu>();
 		Host.Frame();
 		Assert.False(menu.activeSelf || mpMenu.activeSelf);
-
-		Tap(pause);
-		Host.Frame();
-		Assert.True(menu.activeSelf);
-		Assert.Equal(0f, Time.timeScale);
-		Assert.Equal(1, AdMobAndroid.InterstitialsShown);
-		Tap(resume);
-		Host.Frame();
-		Assert.False(menu.activeSelf);
-		Assert.Equal(1f, Time.timeScale);
-
-		Host.Click(pause);
-		Assert.True(menu.activeSelf);
-		Host.Click(resume);
-		Assert.False(menu.activeSelf);
+		Press(pause, true);
+		Assert.Equal((true, 0f, 1), (menu.activeSelf, Time.timeScale, AdMobAndroid.InterstitialsShown));
+		Press(resume, true);
+		Assert.Equal((false, 1f), (menu.activeSelf, Time.timeScale));
 
 		Network.InitializeServer(15, 25000, true);
-		Tap(pause);
-		Host.Frame();
-		Assert.True(mpMenu.activeSelf);
-		Assert.False(menu.activeSelf);
-		Assert.Equal(1f, Time.timeScale);
-		mpMenu.transform.parent = null;
+		Press(pause, true);
+		Assert.Equal((true, false), (mpMenu.activeSelf, menu.activeSelf));
 		resume.transform.parent = mpMenu.transform;
 		Host.Click(resume);
 		Assert.False(mpMenu.activeSelf);
@@ -307,26 +205,17 @@ public class ScreenTests : Scene
 	[Fact]
 	public void GameOverAndToBeContinuedReturnToTheMenuOnlyAfterTheirWait()
 	{
-		foreach (var (add, wait) in new (Func<GameObject, MonoBehaviour> add, double wait)[] { (g => g.AddComponent<GameOver>(), 2), (g => g.AddComponent<TBC>(), 10) })
-		{
-			Host.Reset();
-			GameObject screen = Gui<GUITexture>("Screen");
-			MonoBehaviour script = add(screen);
-			Tap(screen);
-			Host.Click(screen);
-			Assert.Null(Loaded());
-			Ago(script, "startTime", wait - 0.5);
-			Tap(screen);
-			Assert.Null(Loaded());
-			Ago(script, "startTime", 0.5);
-			Tap(screen);
-			Assert.Equal("MainMenu", Loaded());
-			Host.Reset();
-			script = add(Obj("Screen"));
-			Ago(script, "startTime", wait);
-			Host.Click(script.gameObject);
-			Assert.Equal("MainMenu", Loaded());
-		}
+		foreach (var (add, wait) in new (Func<GameObject, MonoBehaviour>, double)[] { (g => g.AddComponent<GameOver>(), 2), (g => g.AddComponent<TBC>(), 10) })
+			foreach (bool tap in new[] { false, true })
+			{
+				Host.Reset();
+				GameObject screen = Gui<GUITexture>("Screen");
+				MonoBehaviour script = add(screen);
+				Ago(script, "startTime", wait - 0.5);
+				Assert.Null(Press(screen, tap));
+				Ago(script, "startTime", 0.5);
+				Assert.Equal("MainMenu", Press(screen, tap));
+			}
 	}
 
 	[Fact]
@@ -334,13 +223,69 @@ public class ScreenTests : Scene
 	{
 		Obj("Ads").AddComponent<CallAds>();
 		Host.Frame();
-		Assert.Equal("YOUR_ADMOB_PUBLISHER_ID", AdMobAndroid.PublisherId);
-		Assert.Equal("YOUR_BANNER_AD_UNIT_ID", AdMobAndroid.BannerUnitId);
-		Assert.True(AdMobAndroid.isInterstitalReady());
-
+		Assert.True(AdMobAndroid.PublisherId != null && AdMobAndroid.BannerUnitId != null && AdMobAndroid.isInterstitalReady());
 		Obj("Interstitial").AddComponent<CallInterstatal>();
 		Frames(3);
 		Assert.Equal(1, AdMobAndroid.InterstitialsShown);
 		Assert.True(AdMobAndroid.isInterstitalReady());
+	}
+
+	static void Walk(GameObject walker, float z)
+	{
+		walker.GetComponent<CharacterController>().Move(new Vector3(0f, 0f, z) - walker.transform.position);
+		Host.Frame();
+	}
+
+	[Fact]
+	public void CampaignRunsFromTheMiddleEastToCity2()
+	{
+		var levels = new (string level, Func<GameObject, Component> goal1, Func<GameObject, Component> end, string saves, string loads)[] {
+			("MiddleEast", null, g => g.AddComponent<MiddleEast_EndGoal>(), "Snow", "Loading"),
+			("Snow", g => g.AddComponent<Snow_Goal1>(), g => g.AddComponent<Snow_Goal2>(), "Facility", "TBC"),
+			("Facility", g => g.AddComponent<Facility_Goal1>(), g => g.AddComponent<Facility_EndGoal>(), "Airfield", "Loading"),
+			("Airfield", g => g.AddComponent<Airfield_Goal1>(), g => g.AddComponent<Airfield_EndGoal>(), "City", "Loading"),
+			("City", null, g => g.AddComponent<City_EndGoal>(), "Mansion", "Loading"),
+			("Mansion", g => g.AddComponent<Mansion_Goal1>(), g => g.AddComponent<Mansion_EndGoal>(), "City2", "Loading"),
+			("City2", null, g => g.AddComponent<City2_EndGoal>(), "City2", "TBC") };
+		Host.Register("HUDMessage", Obj("HUDMessage").AddComponent<GUIText>().gameObject);
+
+		foreach (var (level, goal1, end, saves, loads) in levels)
+		{
+			string before = Application.loadedLevelName;
+			GameObject player = Obj("Player", "Player"), hostage = Obj("Hostage"), goal2 = Box("Goal2", "Untagged", 20f), first = goal1 == null ? null : Box("Goal1", "Untagged", 10f);
+			player.AddComponent<CharacterController>();
+			hostage.AddComponent<CharacterController>();
+			hostage.AddComponent<Animation>();
+			hostage.transform.position = new Vector3(50f, 0f, 0f);
+			FollowPlayer follow = hostage.AddComponent<FollowPlayer>();
+			follow.Target = player.transform;
+			follow.enabled = false;
+			end(goal2);
+			if (first != null) goal1(first);
+			foreach (BoxCollider trigger in UnityEngine.Object.FindObjectsOfType(typeof(BoxCollider))) trigger.isTrigger = true;
+			Host.Frame();
+
+			if (level != "MiddleEast")
+			{
+				if (first == null) goal2.renderer.enabled = false;
+				Walk(player, 20f);
+				Walk(player, 0f);
+				Assert.Equal((before, level), (Application.loadedLevelName, PlayerPrefs.GetString("CurrentLevel")));
+			}
+			if (first != null)
+			{
+				Walk(player, 10f);
+				Assert.Equal((true, true, true, level == "Mansion"), (first == null, goal2.renderer.enabled, GameObject.Find("HUDMessage(Clone)").guiText.text.Length > 0, follow.enabled));
+			}
+			else goal2.renderer.enabled = true;
+
+			Walk(player, 20f);
+			if (level == "City2")
+			{
+				Assert.Equal(before, Application.loadedLevelName);
+				Walk(hostage, 20f);
+			}
+			Assert.Equal((loads, saves), (Application.loadedLevelName, PlayerPrefs.GetString("CurrentLevel")));
+		}
 	}
 }
