@@ -38,20 +38,16 @@ namespace UnityEngine
 
 		public static Object Instantiate(Object original)
 		{
-			var go = original as GameObject;
-			if (go != null) return go.Clone(go.transform.position, go.transform.rotation);
-			var c = (Component)original;
-			GameObject clone = c.gameObject.Clone(c.transform.position, c.transform.rotation);
-			return clone.components[c.gameObject.components.IndexOf(c)];
+			Transform t = original is GameObject ? ((GameObject)original).transform : ((Component)original).transform;
+			return Instantiate(original, t.position, t.rotation);
 		}
 
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
-			Object clone = Instantiate(original);
-			GameObject go = clone as GameObject ?? ((Component)clone).gameObject;
-			go.transform.position = position;
-			go.transform.rotation = rotation;
-			return clone;
+			var go = original as GameObject;
+			if (go != null) return go.Clone(position, rotation);
+			var c = (Component)original;
+			return c.gameObject.Clone(position, rotation).components[c.gameObject.components.IndexOf(c)];
 		}
 
 		// Active objects only, as an array of the asked type.
@@ -143,12 +139,7 @@ namespace UnityEngine
 		// Every component that has the method gets it, private ones too; inactive objects get nothing.
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
 		{
-			if (!activeInHierarchy) return;
-			bool received = false;
-			foreach (MonoBehaviour mb in components.OfType<MonoBehaviour>().ToList())
-				received |= mb.Call(methodName, value == null ? null : new[] { value });
-			if (!received && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("SendMessage " + methodName + " has no receiver!");
+			if (activeInHierarchy) Deliver(new[] { this }, "SendMessage", methodName, value, options);
 		}
 
 		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
@@ -157,11 +148,16 @@ namespace UnityEngine
 		{
 			var all = new List<GameObject>();
 			Collect(all);
+			Deliver(all.Where(g => g.activeInHierarchy), "BroadcastMessage", methodName, value, options);
+		}
+
+		static void Deliver(IEnumerable<GameObject> targets, string kind, string methodName, object value, SendMessageOptions options)
+		{
 			bool received = false;
-			foreach (MonoBehaviour mb in all.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<MonoBehaviour>().ToList())
+			foreach (MonoBehaviour mb in targets.SelectMany(g => g.components).OfType<MonoBehaviour>().ToList())
 				received |= mb.Call(methodName, value == null ? null : new[] { value });
 			if (!received && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
+				Debug.LogError(kind + " " + methodName + " has no receiver!");
 		}
 
 		internal void Collect(List<GameObject> into)
