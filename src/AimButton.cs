@@ -16,7 +16,7 @@ public class AimButton : MonoBehaviour
 			FindWeaponManager();
 		}
 		
-		if(Input.touchCount > 0)
+		if(Input.touchCount > 0 && weaponManager != null)
 		{
 			foreach (Touch myTouch in Input.touches) {
 				if(myTouch.phase == TouchPhase.Began && guiTexture.HitTest(myTouch.position))

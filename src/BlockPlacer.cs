@@ -67,10 +67,9 @@ public class BlockPlacer : MonoBehaviour {
 			blocksLeft = 16;
 		}
 
-		// Each build past the cooldown takes a block, 64 at the start. When they are gone, 16 more
-		// come 60 s after the last build.
+		// Each block built takes one, 64 at the start. When they are gone, 16 more come 60 s after
+		// the last build.
 		if(blocksLeft <= 0) { return; }
-		blocksLeft--;
 
 		// Cooldown is up, continue.
 		lastBlock = DateTime.Now;
@@ -83,8 +82,8 @@ public class BlockPlacer : MonoBehaviour {
 		if(Physics.Raycast(new Ray(mainCam.transform.position, mainCam.transform.TransformDirection(Vector3.forward)), out hit, range)) {
 			// We hit something destructible
 			if(hit.transform.tag == "Destructible") {
-				// The adjacent cell is the hit block's centre plus the face normal.
-				Vector3 targetPos = hit.transform.position + hit.normal;
+				// The adjacent cell is the hit block's centre plus the face normal, one grid step.
+				Vector3 targetPos = hit.transform.position + hit.normal * grid.x;
 				if(IfPosEmpty(targetPos)) {
 					// Local game
 					if(Network.peerType == NetworkPeerType.Disconnected) {
@@ -100,6 +99,7 @@ public class BlockPlacer : MonoBehaviour {
 					}
 					// A BuildSound object must exist in the scene.
 					GameObject.Find("BuildSound").GetComponent<AudioSource>().Play();
+					blocksLeft--;
 				}
 			} else // Floor, Wall, or Ceiling
 			if(hit.normal.x == 0) {
@@ -113,7 +113,7 @@ public class BlockPlacer : MonoBehaviour {
 						// Only x and z are snapped. The exact hit height is kept.
 						Vector3 targetPos = new Vector3(pos.x, hit.point.y, pos.z);
 
-						if(IfPosEmpty(targetPos)) {
+						if(IfPosEmpty(targetPos + hit.normal)) {
 							if(Network.peerType == NetworkPeerType.Disconnected) {
 								GameObject buildObject = Instantiate(Block, targetPos, Quaternion.identity) as GameObject;
 								buildObject.name = "Block";
@@ -126,6 +126,7 @@ public class BlockPlacer : MonoBehaviour {
 							}
 
 							GameObject.Find("BuildSound").GetComponent<AudioSource>().Play();
+							blocksLeft--;
 						}
 					}
 				}

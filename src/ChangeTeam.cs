@@ -11,7 +11,7 @@ public class ChangeTeam : MonoBehaviour
         var player = FindPlayer();
         var classManager = player.GetComponent<ClassManager>();
 
-        classManager.SetTeamTo( classManager.Team == Team.Red ? 2 : 1 );
+        player.networkView.RPC( "SetTeam", RPCMode.All, player.networkView.viewID, classManager.Team == Team.Red ? 2 : 1 );
         GameObject.Find( "Team" ).GetComponent<GUIText>().text = classManager.Team.ToString();
 
         player.GetComponent<HealthController>().Spawn();

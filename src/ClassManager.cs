@@ -50,9 +50,9 @@ public class ClassManager : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
-		// Retried every frame until a team is set.
+		// The owner retries every frame until a team is set. Other copies wait for its SetTeam.
 		GameType gameType = (GameType)PlayerPrefs.GetInt("GameType");
-		if(Team == default(Team) && gameType != GameType.FreeForAll)
+		if(networkView.isMine && Team == default(Team) && gameType != GameType.FreeForAll)
 			SetMyTeam();
 	}
 	

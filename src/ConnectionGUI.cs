@@ -30,11 +30,11 @@ public class ConnectionGUI : MonoBehaviour {
 			string gameName = PlayerPrefs.GetString("PlayerName") + "'s game";
 			
             // Start a server
-            Network.InitializeServer(dedicatedServer ? 16 : 15, listenPort, useNAT);
+            NetworkConnectionError error = Network.InitializeServer(dedicatedServer ? 16 : 15, listenPort, useNAT);
 
 			// The host's own scene objects get the load event here. Clients get it in
 			// OnConnectedToServer.
-			if(!dedicatedServer) {
+			if(!dedicatedServer && error == NetworkConnectionError.NoError) {
 				// Call the level loading event for players in the level when the server is created
 				GameObject[] _objects = (GameObject[])FindObjectsOfType(typeof(GameObject));
 				foreach (GameObject o in _objects) {

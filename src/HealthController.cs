@@ -124,8 +124,8 @@ public class HealthController : MonoBehaviour
 		GameObject.Find ("YouAreHurt").GetComponent<GUIText>().enabled = false;
 		
 		GameObject messageObject = (GameObject)Resources.Load("HUDMessage");
-		messageObject.GetComponent<GUIText>().text = "You were killed by " +  lastAttacker.PlayerName;
-		if(!lastAttacker.PlayerRank.ToLower().Contains("unranked"))
+		messageObject.GetComponent<GUIText>().text = "You were killed by " +  (lastAttacker != null ? lastAttacker.PlayerName : "unknown");
+		if(lastAttacker != null && !lastAttacker.PlayerRank.ToLower().Contains("unranked"))
 			messageObject.GetComponent<GUIText>().text += "\n(" +  lastAttacker.PlayerRank + ")";
 		
 		Instantiate(messageObject);

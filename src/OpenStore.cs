@@ -1,7 +1,7 @@
 using UnityEngine;
 
 public class OpenStore : MonoBehaviour {
-	Store ActiveStore;
+	public Store ActiveStore;
 	
 	
 	void OnMouseDown () {

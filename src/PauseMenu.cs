@@ -28,6 +28,7 @@ public class PauseMenu : MonoBehaviour
 		              	if(Network.peerType == NetworkPeerType.Disconnected){
 						pauseMenuObject.SetActive (true);
 						Time.timeScale = 0;
+						showMenu = true;
 					}
 					else{
 						mPMenuObject.SetActive(true);
@@ -61,6 +62,7 @@ public class PauseMenu : MonoBehaviour
 
 	public void HideMenu ()
 	{
+		showMenu = false;
 		pauseMenuObject.SetActive (false);
 		Time.timeScale = 1;
 	}

@@ -11,7 +11,7 @@ public class ShootButton : MonoBehaviour {
 			FindWeaponManager();
 		}
 		
-		if(Input.touchCount > 0)
+		if(Input.touchCount > 0 && weaponManager != null)
 		{
 			foreach (Touch myTouch in Input.touches) {
 				if(guiTexture.HitTest(myTouch.position))
@@ -44,7 +44,7 @@ public class ShootButton : MonoBehaviour {
 	
 	void OnMouseDown()
 	{
-		if(AllowClick)
+		if(AllowClick && weaponManager != null)
 		{
 			weaponManager.Shoot();
 		}

@@ -64,6 +64,7 @@ public class TouchLook : MonoBehaviour {
 				} else {
 					deltaY = Mathf.Clamp(deltaY, -1f, 1f);
 					rotationY += deltaY * sensitivityY * -1f;
+					rotationY = Mathf.Clamp(rotationY, minimumY, maximumY);
 					if(Quaternion.Angle(Quaternion.Euler(rotationY, 0f, 0f), transform.localRotation) < 90f){
 						transform.localRotation = Quaternion.Lerp(transform.localRotation, Quaternion.Euler(rotationY, 0f, 0f), Time.deltaTime * 10f / smoothing);
 						return;

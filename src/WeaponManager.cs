@@ -122,7 +122,7 @@ public class WeaponManager : MonoBehaviour
 						Team ourTeam = MyPlayer.GetComponent<ClassManager> ().Team;
 						GameType gt = (GameType)PlayerPrefs.GetInt ("GameType");
 						if (gt == GameType.Deathmatch || ourTeam != enemyTeam) {
-							enemyView.RPC ("TakeDamage", RPCMode.All, enemyView.viewID, GetWeaponDamage (SelectedWeapon), nw.viewID);
+							enemyView.RPC ("TakeDamage", RPCMode.All, enemyView.viewID, GetWeaponDamage (SelectedWeapon), nw != null ? nw.viewID : NetworkViewID.unassigned);
 						
 						}
 					} else {
@@ -149,6 +149,8 @@ public class WeaponManager : MonoBehaviour
 
 	public void SelectWeapon (Weapon weapon)
 	{
+		if (aiming)
+			Aim ();
 		SelectedWeapon = weapon;
 
         for (int i = 0; i < transform.childCount; i++) {

@@ -9,9 +9,12 @@ namespace UnityEngine
 
 	public enum RPCMode { All }
 
+	public enum NetworkConnectionError { NoError }
+
 	public struct NetworkViewID
 	{
 		internal int id;
+		public static NetworkViewID unassigned { get { return new NetworkViewID(); } }
 		public static bool operator ==(NetworkViewID a, NetworkViewID b) { return a.id == b.id; }
 		public static bool operator !=(NetworkViewID a, NetworkViewID b) { return a.id != b.id; }
 		public override bool Equals(object o) { return o is NetworkViewID && this == (NetworkViewID)o; }
@@ -34,11 +37,12 @@ namespace UnityEngine
 		public static bool useProxy;
 		public static NetworkPlayer player { get { return new NetworkPlayer(); } }
 
-		public static void InitializeServer(int connections, int listenPort, bool useNat)
+		public static NetworkConnectionError InitializeServer(int connections, int listenPort, bool useNat)
 		{
 			maxConnections = connections;
 			Network.listenPort = listenPort;
 			peerType = NetworkPeerType.Server;
+			return NetworkConnectionError.NoError;
 		}
 
 		public static void Disconnect(int timeout)

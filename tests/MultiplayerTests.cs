@@ -123,7 +123,7 @@ public class MultiplayerTests : Scene
 			Assert.Contains(built, Array.ConvertAll(GameObject.FindGameObjectsWithTag("Destructible"), block => block.transform.position));
 		}
 		Assert.True(sound.isPlaying);
-		foreach (var (wait, left, built) in new[] { (0.1, 60, 3), (0.6, 0, 3), (61.0, 15, 4) })
+		foreach (var (wait, left, built) in new[] { (0.1, 61, 3), (0.6, 0, 3), (61.0, 16, 3) })
 		{
 			if (wait == 0.6) Field(placer, "blocksLeft").SetValue(placer, 0);
 			Ago(placer, "lastBlock", wait);

@@ -127,10 +127,12 @@ public class ScreenTests : Scene
 			Host.Frame();
 			Assert.Equal(15f * factor, look.sensitivityY);
 		}
-		foreach (float x in new[] { 100f, 800f })
+		foreach (float x in new[] { 100f, 800f, 800f, 800f })
+		{
 			Host.Touch(new Vector2(x, 300f), TouchPhase.Moved, new Vector2(5f, 30f));
-		Host.Frame();
-		Assert.InRange(GameObject.Find("Camera").transform.localEulerAngles.x, 355f, 357f);
+			Host.Frame(0.1f);
+		}
+		Assert.InRange(GameObject.Find("Camera").transform.localEulerAngles.x, 305f, 307f);
 	}
 
 	[Fact]
