@@ -21,7 +21,7 @@ public class AimButton : MonoBehaviour
 			foreach (Touch myTouch in Input.touches) {
 				if(myTouch.phase == TouchPhase.Began && guiTexture.HitTest(myTouch.position))
 				{
-					weaponManager.GetComponent<WeaponManager>().Aim();
+					weaponManager.Aim();
 				}
 			}
 		}	

@@ -118,11 +118,11 @@ public class BlockPlacer : MonoBehaviour {
 								GameObject buildObject = Instantiate(Block, targetPos, Quaternion.identity) as GameObject;
 								buildObject.name = "Block";
 								// The normal is (0,1,0) here, so the block is raised one unit.
-								buildObject.transform.position = buildObject.transform.position + new Vector3(hit.normal.x, hit.normal.y, hit.normal.z);
+								buildObject.transform.position = buildObject.transform.position + hit.normal;
 							} else {
 								GameObject buildObject = Network.Instantiate(Block, targetPos, Quaternion.identity, 0) as GameObject;
 								buildObject.name = "Block";
-								buildObject.transform.position = buildObject.transform.position + new Vector3(hit.normal.x, hit.normal.y, hit.normal.z);
+								buildObject.transform.position = buildObject.transform.position + hit.normal;
 							}
 
 							GameObject.Find("BuildSound").GetComponent<AudioSource>().Play();

@@ -61,7 +61,7 @@ public class ClassManager : MonoBehaviour {
 		if(networkView.isMine && GameObject.Find("Team") != null) {
 			GameObject.Find("Team").GetComponent<GUIText>().text = Team.ToString();
 		}
-		networkView.RPC("SetTeam", RPCMode.All, new object[] { networkView.viewID, (int)Team });
+		networkView.RPC("SetTeam", RPCMode.All, networkView.viewID, (int)Team);
 	}
 	
 	void FindWeaponManager() {

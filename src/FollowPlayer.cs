@@ -18,7 +18,6 @@ public class FollowPlayer : MonoBehaviour {
                 float distance = Vector3.Distance(target, transform.position);
                 if(distance > 4)
                 {
-                        var dir = (new Vector3(target.x, transform.position.y, target.z) - transform.position).normalized;
                         float moveSpeed = MoveSpeed * Time.deltaTime;
                         animation.Play();
                         controller.Move(transform.forward * moveSpeed);

@@ -36,7 +36,6 @@ public class GraphicsQualityManager : MonoBehaviour {
 		// applied.
 		if (mainCam != null && !setQuality) {
 			string graphicsQuality = PlayerPrefs.GetString("Quality").ToLower();
-			string sensitivity = PlayerPrefs.GetString("Sensitivity").ToLower();
 			
 			float fogDistance = RenderSettings.fogEndDistance;
 			float renderDistance = mainCam.farClipPlane;

@@ -7,7 +7,7 @@ public class PauseMenu : MonoBehaviour
 	GameObject pauseMenuObject;
 	GameObject mPMenuObject;
 
-	Rect menuRect = new Rect((float)(Screen.width / 2 - Screen.width / 4), (float)(Screen.height / 8),(float)(Screen.width / 2),(float)(Screen.height / 3));
+	Rect menuRect = new Rect(Screen.width / 2 - Screen.width / 4, Screen.height / 8, Screen.width / 2, Screen.height / 3);
 
 	void Start ()
 	{

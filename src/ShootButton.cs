@@ -16,7 +16,7 @@ public class ShootButton : MonoBehaviour {
 			foreach (Touch myTouch in Input.touches) {
 				if(guiTexture.HitTest(myTouch.position))
 				{
-					weaponManager.GetComponent<WeaponManager>().Shoot();
+					weaponManager.Shoot();
 				}
 			}
 		}
