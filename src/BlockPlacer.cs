@@ -59,11 +59,11 @@ public class BlockPlacer : MonoBehaviour {
 
 	void Build() {
 		// Two per second
-		TimeSpan timeUntil = DateTime.Now - lastBlock;
+		TimeSpan timeSince = DateTime.Now - lastBlock;
 		// At most one build per 500 ms. A rejected call does not reset the timer.
-		if(timeUntil.TotalMilliseconds < 500) { return; }
+		if(timeSince.TotalMilliseconds < 500) { return; }
 
-		if(blocksLeft == 0 && timeUntil.TotalSeconds > 60) {
+		if(blocksLeft == 0 && timeSince.TotalSeconds > 60) {
 			blocksLeft = 16;
 		}
 

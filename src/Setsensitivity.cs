@@ -6,10 +6,10 @@ public GraphicsQuality Quality;
 	
 	void OnMouseDown ()
 	{
-		SetQuality();
+		SetSensitivity();
 	}
 	
-	void SetQuality(){
+	void SetSensitivity(){
 		switch (Quality) {
 		case GraphicsQuality.Low:
 				PlayerPrefs.SetString ("Sensitivity", "Low");
