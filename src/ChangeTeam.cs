@@ -11,7 +11,7 @@ public class ChangeTeam : MonoBehaviour
         var player = FindPlayer();
         var classManager = player.GetComponent<ClassManager>();
 
-        player.networkView.RPC( "SetTeam", RPCMode.All, player.networkView.viewID, classManager.Team == Team.Red ? 2 : 1 );
+        player.networkView.RPC( "SetTeam", RPCMode.All, player.networkView.viewID, (int)(classManager.Team == Team.Red ? Team.Blue : Team.Red) );
         GameObject.Find( "Team" ).GetComponent<GUIText>().text = classManager.Team.ToString();
 
         player.GetComponent<HealthController>().Spawn();

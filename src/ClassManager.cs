@@ -29,8 +29,8 @@ public class ClassManager : MonoBehaviour {
 			networkView.RPC("SetRank", RPCMode.All, networkView.viewID, Rank.GetCurrentRank());
 
 			GameType gameType = (GameType)PlayerPrefs.GetInt("GameType");
-			// A Team with value 0 counts as unassigned. Free-for-all never assigns a team.
-			if(Team == default(Team) && gameType != GameType.FreeForAll)
+			// Any counts as unassigned. Free-for-all never assigns a team.
+			if(Team == Team.Any && gameType != GameType.FreeForAll)
 				SetMyTeam();
 
 			GetComponent<HealthController>().Spawn();
@@ -52,7 +52,7 @@ public class ClassManager : MonoBehaviour {
 	void Update () {
 		// The owner retries every frame until a team is set. Other copies wait for its SetTeam.
 		GameType gameType = (GameType)PlayerPrefs.GetInt("GameType");
-		if(networkView.isMine && Team == default(Team) && gameType != GameType.FreeForAll)
+		if(networkView.isMine && Team == Team.Any && gameType != GameType.FreeForAll)
 			SetMyTeam();
 	}
 	
