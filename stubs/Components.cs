@@ -76,7 +76,7 @@ namespace UnityEngine
 		public static Camera main { get { return allCameras.FirstOrDefault(c => c.tag == "MainCamera"); } }
 		public static Camera[] allCameras
 		{
-			get { return GameObject.Active().SelectMany(g => g.components).OfType<Camera>().Where(c => c.enabled).ToArray(); }
+			get { return GameObject.ActiveComponents().OfType<Camera>().Where(c => c.enabled).ToArray(); }
 		}
 	}
 
@@ -212,7 +212,7 @@ namespace UnityEngine
 	{
 		internal static List<Collider> Colliders()
 		{
-			return GameObject.Active().SelectMany(g => g.components).OfType<Collider>().Where(c => c.enabled).ToList();
+			return GameObject.ActiveComponents().OfType<Collider>().Where(c => c.enabled).ToList();
 		}
 
 		// The nearest collider box the ray enters within the distance; a box the ray starts in is not hit.

@@ -40,9 +40,9 @@ namespace UnityEngine
 			Input.axes.Clear();
 		}
 
-		static List<MonoBehaviour> Running() { return GameObject.Active().SelectMany(g => g.components).OfType<MonoBehaviour>().ToList(); }
+		static List<MonoBehaviour> Running() { return GameObject.ActiveComponents().OfType<MonoBehaviour>().ToList(); }
 
-		static bool Runs(MonoBehaviour mb) { return mb.enabled && mb.gameObject.activeInHierarchy && mb != null; }
+		static bool Runs(MonoBehaviour mb) { return mb.enabled && mb.gameObject.activeInHierarchy; }
 
 		static void EndOfFrame()
 		{

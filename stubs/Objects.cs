@@ -55,7 +55,7 @@ namespace UnityEngine
 		{
 			IEnumerable<Object> found = type == typeof(GameObject)
 				? GameObject.Active().Cast<Object>()
-				: GameObject.Active().SelectMany(g => g.components).Where(type.IsInstanceOfType);
+				: GameObject.ActiveComponents().Where(type.IsInstanceOfType);
 			Object[] list = found.ToArray();
 			var array = (Object[])Array.CreateInstance(type, list.Length);
 			list.CopyTo(array, 0);
@@ -86,6 +86,7 @@ namespace UnityEngine
 		}
 
 		internal static IEnumerable<GameObject> Active() { return scene.Where(g => g.activeInHierarchy).ToList(); }
+		internal static IEnumerable<Component> ActiveComponents() { return Active().SelectMany(g => g.components); }
 
 		public bool activeSelf { get { return active; } }
 		public bool activeInHierarchy { get { return active && !destroyed && scene.Contains(this) && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
